@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Petrolling : MonoBehaviour {
+public class Petrolling : AutoMove {
 	
 	public GameObject[] WayPoints;
 	Transform target;

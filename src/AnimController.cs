@@ -1,8 +1,9 @@
 using UnityEngine;
 
-public class animationgino: MonoBehaviour
+public class AnimController: MonoBehaviour
 {
 		public Animation animCntrlr;
+		public bool IsChild;
 		public float attackDemage;
 		float health=100f;
 

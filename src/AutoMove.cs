@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// The mover of a dinosaur; AnimController's Death removes it so that a dead body stays still.
+public class AutoMove : MonoBehaviour
+{
+}
