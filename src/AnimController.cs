@@ -61,6 +61,7 @@ public class AnimController: MonoBehaviour
 		void Fire ()
 		{
 				animCntrlr.Play ("eat");
+				PlayerHealth.instance.Fail ();
 		}
 
 		void die ()
