@@ -11,6 +11,6 @@ public class LevelLoadFade : MonoBehaviour
 	{
 		fadeColor = color;
 		this.fadeLength = fadeLength;
-		Debug.Log ("Fade to " + (color.r + color.g + color.b == 0 ? "black" : "colour") + " over " + fadeLength + " s");
+		Debug.Log ("Fade over " + fadeLength + " s");
 	}
 }
