@@ -344,8 +344,9 @@ public class GamManager : MonoBehaviour
     }
     public void Resume()
     {
-        // Resume does not turn the kill-count panel back on, because Puse hid it.
+        // Resume turns back on the kill-count panel that Puse hid.
         Pusepanal.SetActive(false);
+        DinoContPanal.SetActive(true);
         Time.timeScale = 1;
     }
     public void RateUs()

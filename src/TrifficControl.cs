@@ -19,6 +19,9 @@ public class TrifficControl : MonoBehaviour
 
 	void Update ()
 	{
+		// Attack is cleared on the seventh hit, so a dead dinosaur neither patrols nor chases.
+		if (!Attack)
+			return;
 		// Needs at least one waypoint. Within 1 unit of a waypoint the dinosaur moves on to the
 		// next one, wrapping back to index 0 after the last.
 		float distace = Vector3.Distance (transform.position, waypoints [CurrentIndex].transform.position);

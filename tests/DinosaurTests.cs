@@ -91,6 +91,18 @@ public class DinosaurTests
 		}
 		s.triffic.SendMessage ("OnTriggerEnter", bullet);
 		Assert.True (Playing (s.triffic, "die"));
+		var at = s.triffic.transform.position;
+		Run (1f);
+		Assert.True (Playing (s.triffic, "die"));
+		Assert.Equal (0f, Distance (s.triffic, at));
+
+		s = Load (1);
+		s.triffic.transform.position = new Vector3 (0, 0, 30);
+		for (int hit = 1; hit <= 7; hit++)
+			s.triffic.SendMessage ("OnTriggerEnter", Hit ("shootDino"));
+		Run (1f);
+		Assert.True (Playing (s.triffic, "die"));
+		Assert.Equal (30f, Distance (s.triffic, Vector3.zero));
 	}
 
 	[Fact]

@@ -202,6 +202,7 @@ public class GameManagerTests
 		Run (1f);
 		Assert.False (s.manager.Pusepanal.activeSelf);
 		Assert.Equal (left - 1f, s.manager.TimeLeft, 0.01f);
+		Assert.True (s.manager.DinoContPanal.activeSelf);
 	}
 
 	[Fact]
