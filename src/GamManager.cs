@@ -188,8 +188,7 @@ public class GamManager : MonoBehaviour
                 Invoke("FailPanal", 4f);
                 // The fade object takes 4 seconds, which matches the 4 second delay before
                 // FailPanal.
-                GameObject levelLoadFadeObj1 = (GameObject)Instantiate (levelLoadFadeObj);
-				levelLoadFadeObj1.GetComponent<LevelLoadFade>().FadeAndLoadLevel(Color.black, 4f, false);
+                Instantiate (levelLoadFadeObj).GetComponent<LevelLoadFade>().FadeAndLoadLevel(Color.black, 4f, false);
             }
             if (PlayerHealth.instance.counter == DinoToKill && CallOnce == false && isLevelFailed == false)
             {
@@ -241,8 +240,7 @@ public class GamManager : MonoBehaviour
                 CallOnce = true;
                 FPSPlayer.instanse.hitPoints = 0;
                 Invoke("FailPanal", 4f);
-                GameObject levelLoadFadeObj1 = (GameObject)Instantiate (levelLoadFadeObj);
-                levelLoadFadeObj1.GetComponent<LevelLoadFade>().FadeAndLoadLevel(Color.black, 4f, false);
+                Instantiate (levelLoadFadeObj).GetComponent<LevelLoadFade>().FadeAndLoadLevel(Color.black, 4f, false);
             }
             if (PlayerHealth.instance.counter == DinoToKill && CallOnce == false && isLevelFailed == false)
             {
@@ -307,8 +305,7 @@ public class GamManager : MonoBehaviour
             CallOnce = true;
             FPSPlayer.instanse.hitPoints = 0;
             Invoke("FailPanal", 4f);
-            GameObject levelLoadFadeObj1 = (GameObject)Instantiate (levelLoadFadeObj);
-			levelLoadFadeObj1.GetComponent<LevelLoadFade>().FadeAndLoadLevel(Color.black, 4f, false);
+            Instantiate (levelLoadFadeObj).GetComponent<LevelLoadFade>().FadeAndLoadLevel(Color.black, 4f, false);
         }
     }
     public void Restart()
@@ -382,18 +379,18 @@ public class GamManager : MonoBehaviour
         {
             // Levels 3 and 6 spawn only at DinoPosition indices 4 to 7 (the upper bound of Range
             // is exclusive), so the array needs at least 8 entries.
-            GameObject Animal = Instantiate(Animals[UnityEngine.Random.Range(0, Animals.Length)], DinoPosition[UnityEngine.Random.Range(4, 8)].transform.position, Quaternion.identity)as GameObject;
+            Instantiate(Animals[UnityEngine.Random.Range(0, Animals.Length)], DinoPosition[UnityEngine.Random.Range(4, 8)].transform.position, Quaternion.identity);
             // TimeAdd is already true on levels 4 and 7, so the bonus time goes only to levels
             // that did not get it in Start.
             if (TimeAdd == false) { TimeLeft += 40f; TimeAdd = true; }
         }
         if (MenuMain.currentLevel == 2 || MenuMain.currentLevel == 7)
         {
-            GameObject Animal = Instantiate(Animals[UnityEngine.Random.Range(0, Animals.Length)], DinoPosition[UnityEngine.Random.Range(0, DinoPosition.Length)].transform.position, Quaternion.identity) as GameObject;
+            Instantiate(Animals[UnityEngine.Random.Range(0, Animals.Length)], DinoPosition[UnityEngine.Random.Range(0, DinoPosition.Length)].transform.position, Quaternion.identity);
         }
         if (MenuMain.currentLevel == 5 || MenuMain.currentLevel == 10 || MenuMain.currentLevel == 8)
         {
-            GameObject Animal = Instantiate(Animals[UnityEngine.Random.Range(0, Animals.Length)], DinoPosition[UnityEngine.Random.Range(0, DinoPosition.Length)].transform.position, Quaternion.identity) as GameObject;
+            GameObject Animal = Instantiate(Animals[UnityEngine.Random.Range(0, Animals.Length)], DinoPosition[UnityEngine.Random.Range(0, DinoPosition.Length)].transform.position, Quaternion.identity);
             // On these levels spawned dinosaurs chase the player at once instead of patrolling.
             Animal.GetComponent<Petrolling>().attack = true;
             if (TimeAdd == false) { TimeLeft += 70f; TimeAdd = true; }
