@@ -275,8 +275,6 @@ public class GamManager : MonoBehaviour
         {
             isLevelComplete = true;
             CallOnce = true;
-            isLevelComplete = true;
-            CallOnce = true;
             if (PlayerPrefs.GetInt("LevelsCompleted") <= MenuMain.currentLevel)
             {
                 PlayerPrefs.SetInt("LevelsCompleted", PlayerPrefs.GetInt("LevelsCompleted") + 1);
